@@ -13,7 +13,10 @@ public class Object {
 		GameObject prefab = (GameObject)original, clone = new(prefab.name + "(Clone)") { tag = prefab.tag };
 		clone.components.Clear();
 		foreach (Component c in prefab.components) clone.Add((Component)c.MemberwiseClone());
-		if (position is Vector3 at) (clone.transform.position, clone.transform.eulerAngles) = (at, new(0, 0, rotation.angle));
+		if (position is Vector3 at) {
+			clone.transform.position = at;
+			clone.transform.eulerAngles = new(0, 0, rotation.angle);
+		}
 		return clone;
 	}
 	public static void Destroy(Object obj) => GameObject.scene.Remove(obj as GameObject);
