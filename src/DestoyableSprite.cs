@@ -35,8 +35,6 @@ public class DestoyableSprite : MonoBehaviour {
 		return new Vector2 (x, y);
 	}
 	private void GenerateBoxColliders(){
-		Vector2[] cpath = pc.GetPath (0);
-
 		List<Vector2> pathpoints = new List<Vector2> ();
 		
 		List<xcoord> xcoords = new List<xcoord> ();
@@ -55,8 +53,7 @@ public class DestoyableSprite : MonoBehaviour {
 						lp = x;
 				}
 			}
-			xcoord c_x;
-			c_x = new xcoord ();
+			xcoord c_x = new xcoord ();
 			c_x.fx = fp;
 			c_x.lx = lp;
 			xcoords.Add (c_x);
@@ -100,11 +97,6 @@ public class DestoyableSprite : MonoBehaviour {
 				Destroy(coll.gameObject);
 				
 				TakeDmg(localCoordinateToPixel(p));
-			}
-			
-			SpriteRenderer bluh = coll.gameObject.GetComponent<SpriteRenderer>();
-			if (bluh != null){
-				Texture2D tex = bluh.sprite.texture;
 			}
 		}
 	}
