@@ -16,7 +16,7 @@ public class DestoyableSprite : MonoBehaviour {
 		
 		internalTexture = sr.sprite.texture;
 		
-		GenerateBoxColliders();
+		GenerateColliderPath();
 	}
 	
 	// Update is called once per frame
@@ -34,7 +34,7 @@ public class DestoyableSprite : MonoBehaviour {
 		float y = (localCoord.y*scaling + internalTexture.height / 2); 
 		return new Vector2 (x, y);
 	}
-	private void GenerateBoxColliders(){
+	private void GenerateColliderPath(){
 		List<Vector2> pathpoints = new List<Vector2> ();
 		
 		List<xcoord> xcoords = new List<xcoord> ();
@@ -128,7 +128,7 @@ public class DestoyableSprite : MonoBehaviour {
 	public void TakeDmg(Vector2 coord){
 		internalTexture = CopyTexture2D(sr.sprite.texture, coord.x, coord.y, 40f);
 		sr.sprite = Sprite.Create(internalTexture, sr.sprite.rect, new Vector2(0.5f, 0.5f), 100.0f);
-		GenerateBoxColliders();
+		GenerateColliderPath();
 		gameObject.GetComponent<AudioSource> ().Play();
 	}
 
