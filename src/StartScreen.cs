@@ -21,8 +21,8 @@ public class StartScreen : MonoBehaviour {
 			if (hit.collider!= null && hit.collider.name.Equals("Logo")){
 				Application.LoadLevel("lvl1");
 			} else if (hit.collider!= null && hit.collider.name.Equals("CreditsButton")){
-				GameObject retryOverlay = (GameObject)Instantiate(creditScreenObject, transform.position, Quaternion.identity);
-				retryOverlay.transform.position = new Vector3(0.0f,0.0f, 0.0f);
+				GameObject creditScreen = (GameObject)Instantiate(creditScreenObject, transform.position, Quaternion.identity);
+				creditScreen.transform.position = new Vector3(0.0f,0.0f, 0.0f);
 				logo.SetActive(false);
 				creditsBtn.SetActive(false);
 				calibrateBtn.SetActive(false);
