@@ -6,7 +6,7 @@ public class Building : MonoBehaviour {
 	
 	void Start () {
 		if (Random.Range (0, 100) > 50) {
-			transform.RotateAround (Vector3.zero, new Vector3(0,0,1), Random.Range(-20,20));
+			transform.RotateAround (Vector3.zero, Vector3.forward, Random.Range(-20,20));
 		}
 	}
     

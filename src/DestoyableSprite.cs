@@ -115,7 +115,7 @@ public class DestoyableSprite : MonoBehaviour {
 			for (int x = 0; x < texture.width; x++) {				
 				// Assign pixel
                 if ((x-dx)*(x-dx) + (y-dy)*(y-dy) < adjustedRadius*adjustedRadius)
-					texture.SetPixel(x, y, new Color(0,0,0,0));
+					texture.SetPixel(x, y, Color.clear);
 				else 
 					texture.SetPixel(x, y, copiedTexture.GetPixel(x,y));
 

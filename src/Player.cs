@@ -44,7 +44,7 @@ public class Player : MonoBehaviour {
 	IEnumerator explosionFinished(ParticleSystem ani) {
 		yield return new WaitForSeconds(2);
 		GameObject retryOverlay = (GameObject)Instantiate(retryOverlayObject, transform.position, Quaternion.identity);
-		retryOverlay.transform.position = new Vector3(0.0f,0.0f, 0.0f);
+		retryOverlay.transform.position = Vector3.zero;
 		GameManager.playing = false;
 		
 	}

@@ -22,7 +22,7 @@ public class StartScreen : MonoBehaviour {
 				Application.LoadLevel("lvl1");
 			} else if (hit.collider!= null && hit.collider.name.Equals("CreditsButton")){
 				GameObject creditScreen = (GameObject)Instantiate(creditScreenObject, transform.position, Quaternion.identity);
-				creditScreen.transform.position = new Vector3(0.0f,0.0f, 0.0f);
+				creditScreen.transform.position = Vector3.zero;
 				logo.SetActive(false);
 				creditsBtn.SetActive(false);
 				calibrateBtn.SetActive(false);

@@ -98,6 +98,7 @@ public record struct Vector2(float x, float y) { public static Vector2 zero => n
 public record struct Vector3(float x, float y, float z) {
 	public static Vector3 zero => new();
 	public static Vector3 right => new(1, 0, 0);
+	public static Vector3 forward => new(0, 0, 1);
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
 	public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
@@ -121,7 +122,10 @@ public static class Random {
 
 public static class Mathf { public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max); }
 
-public record struct Color(float r, float g, float b, float a) { public static Color white => new(1, 1, 1, 1); }
+public record struct Color(float r, float g, float b, float a) {
+	public static Color white => new(1, 1, 1, 1);
+	public static Color clear => new();
+}
 
 public enum FilterMode { Point }
 public enum TextureWrapMode { Clamp }
