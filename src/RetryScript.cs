@@ -5,10 +5,7 @@ public class RetryScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		object[] objects = FindObjectsOfType(typeof(GameObject));
-		foreach(object o in objects) {
-			GameObject go = (GameObject)o;	
-
+		foreach(GameObject go in FindObjectsOfType(typeof(GameObject))) {
 			if(go.renderer != null && !go.name.Equals("RetryOverlay(Clone)")) {
 				go.renderer.enabled = false;
 			}
